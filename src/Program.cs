@@ -1,0 +1,67 @@
+using System;
+
+
+
+namespace millikan
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+
+            Console.WriteLine("<本程序适用于密立根油滴实验的数据处理>");
+            Console.WriteLine("程序中所用的下落距离l为2.0mm");
+            Console.WriteLine("适用于科大奥锐仿真实验中的密立根油滴实验");
+            Console.WriteLine("-----------------");
+            int i = 1;
+            while (i >= 1)
+            {
+                // Non-numeric input throws FormatException. The catch prints its message and the
+                // loop asks again.
+                try
+                {
+
+                    Console.WriteLine("请输入平衡电压V：");
+                    double v = Convert.ToDouble(Console.ReadLine());
+                    Console.WriteLine("请输入下落时间t：");
+                    double t = Convert.ToDouble(Console.ReadLine());
+                    // Correction factor from the fall time. For example, t = 16 gives val = 0.0196
+                    // × 4 = 0.0784, so val111 = 16 × 1.0784 = 17.2544.
+                    double val = 0.0196 * Math.Pow(t, 0.5);
+                    double val21 = 1.43E-14;
+                    double val111 = t * (1 + val);
+                    double val1111 = Math.Pow(val111, 1.5);
+                    double val11 = val1111 * v;
+
+                    double q = val21 / val11;
+                    double val2 = q / 1.602E-19;
+                    double val3 = Math.Round(val2, 2);
+                    // Convert.ToInt16 rounds a .5 value to the nearest even number. It throws
+                    // OverflowException outside the short range, and the catch below handles that.
+                    int n = Convert.ToInt16(val3);
+                    // When n is 0, this double division gives Infinity or NaN rather than
+                    // throwing.
+                    double val4 = q / n;
+                    Console.WriteLine("计算所得电量q为：");
+                    Console.WriteLine(q);
+                    Console.WriteLine("计算所得电荷数n为：");
+                    Console.WriteLine(val3);
+                    Console.WriteLine("n四舍五入得：");
+                    Console.WriteLine(n);
+                    Console.WriteLine("逆向推导基本电荷e：");
+                    Console.WriteLine(val4);
+                    Console.WriteLine("-----进行下一次运算-----");
+
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("这里" + e.Message);
+                }
+                i++;
+            }
+        }
+    }
+
+
+
+}
