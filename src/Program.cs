@@ -22,9 +22,14 @@ namespace millikan
                 {
 
                     Console.WriteLine("请输入平衡电压V：");
-                    double v = Convert.ToDouble(Console.ReadLine());
+                    string line = Console.ReadLine();
+                    // At the end of the input there is no next drop, so the program ends.
+                    if (line == null) return;
+                    double v = Convert.ToDouble(line);
                     Console.WriteLine("请输入下落时间t：");
-                    double t = Convert.ToDouble(Console.ReadLine());
+                    line = Console.ReadLine();
+                    if (line == null) return;
+                    double t = Convert.ToDouble(line);
                     // Correction factor from the fall time. For example, t = 16 gives val = 0.0196
                     // × 4 = 0.0784, so val111 = 16 × 1.0784 = 17.2544.
                     double val = 0.0196 * Math.Pow(t, 0.5);
@@ -36,9 +41,9 @@ namespace millikan
                     double q = val21 / val11;
                     double val2 = q / 1.602E-19;
                     double val3 = Math.Round(val2, 2);
-                    // Convert.ToInt16 rounds a .5 value to the nearest even number. It throws
+                    // Math.Round rounds a .5 value up, away from zero. Convert.ToInt16 throws
                     // OverflowException outside the short range, and the catch below handles that.
-                    int n = Convert.ToInt16(val3);
+                    int n = Convert.ToInt16(Math.Round(val3, MidpointRounding.AwayFromZero));
                     // When n is 0, this double division gives Infinity or NaN rather than
                     // throwing.
                     double val4 = q / n;
