@@ -30,31 +30,31 @@ namespace millikan
                     line = Console.ReadLine();
                     if (line == null) return;
                     double t = Convert.ToDouble(line);
-                    // Correction factor from the fall time. For example, t = 16 gives val = 0.0196
-                    // × 4 = 0.0784, so val111 = 16 × 1.0784 = 17.2544.
-                    double val = 0.0196 * Math.Pow(t, 0.5);
-                    double val21 = 1.43E-14;
-                    double val111 = t * (1 + val);
-                    double val1111 = Math.Pow(val111, 1.5);
-                    double val11 = val1111 * v;
+                    // Correction factor from the fall time. For example, t = 16 gives correction = 0.0196
+                    // × 4 = 0.0784, so correctedTime = 16 × 1.0784 = 17.2544.
+                    double correction = 0.0196 * Math.Pow(t, 0.5);
+                    double chargeConstant = 1.43E-14;
+                    double correctedTime = t * (1 + correction);
+                    double correctedTimePower = Math.Pow(correctedTime, 1.5);
+                    double denominator = correctedTimePower * v;
 
-                    double q = val21 / val11;
-                    double val2 = q / 1.602E-19;
-                    double val3 = Math.Round(val2, 2);
+                    double q = chargeConstant / denominator;
+                    double exactN = q / 1.602E-19;
+                    double nTwoDecimals = Math.Round(exactN, 2);
                     // Math.Round rounds a .5 value up, away from zero. Convert.ToInt16 throws
                     // OverflowException outside the short range, and the catch below handles that.
-                    int n = Convert.ToInt16(Math.Round(val3, MidpointRounding.AwayFromZero));
+                    int n = Convert.ToInt16(Math.Round(nTwoDecimals, MidpointRounding.AwayFromZero));
                     // When n is 0, this double division gives Infinity or NaN rather than
                     // throwing.
-                    double val4 = q / n;
+                    double elementaryCharge = q / n;
                     Console.WriteLine("计算所得电量q为：");
                     Console.WriteLine(q);
                     Console.WriteLine("计算所得电荷数n为：");
-                    Console.WriteLine(val3);
+                    Console.WriteLine(nTwoDecimals);
                     Console.WriteLine("n四舍五入得：");
                     Console.WriteLine(n);
                     Console.WriteLine("逆向推导基本电荷e：");
-                    Console.WriteLine(val4);
+                    Console.WriteLine(elementaryCharge);
                     Console.WriteLine("-----进行下一次运算-----");
 
                 }
